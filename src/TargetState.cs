@@ -1,0 +1,9 @@
+/// <summary>
+/// Locked comes first, so a new GameTarget starts locked.
+/// </summary>
+public enum TargetState
+{
+    Locked,
+    Unlocked,
+    Completed
+}
