@@ -30,7 +30,7 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "mask": Scene.Click(scene.maskFeed, argument); break;
             case "perm": Scene.Click(scene.permissionFeed, argument); break;
-            case "type": scene.inputField.text = words.Length > 1 ? words[1] : ""; break;
+            case "type": scene.inputField.text = argument; break;
             case "submit": scene.submitButton.onClick.Invoke(); break;
             case "enter": scene.inputField.onSubmit.Invoke(scene.inputField.text); break;
             case "quit": scene.controller.OnStopGame(); break;

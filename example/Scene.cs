@@ -33,9 +33,9 @@ public class Scene
     public CinemachineVirtualCamera virtualCamera;
     public CameraMove cameraMove;
     public ConsoleInputBar console;
-    public TMP_InputField inputField;
-    public Button submitButton;
-    public UIPanelFeed consoleFeed;
+    public TMP_InputField inputField => console.inputField;
+    public Button submitButton => console.submitButton;
+    public UIPanelFeed consoleFeed => console.consoleFeed;
     public MaskFeed maskFeed;
     public PermissionFeed permissionFeed;
 
@@ -104,9 +104,6 @@ public class Scene
         console.submitButton = Add<Button>("Submit", console.transform);
         console.consoleFeed = Add<UIPanelFeed>("ConsoleFeed", console.transform);
         console.consoleFeed.itemPrefab = itemPrefab;
-        inputField = console.inputField;
-        submitButton = console.submitButton;
-        consoleFeed = console.consoleFeed;
 
         var feedList = Add<FeedList>("Feeds");
         maskFeed = Add<MaskFeed>("MaskFeed", feedList.transform);
