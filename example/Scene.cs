@@ -127,7 +127,7 @@ public class Scene
         context.cameraMove = cameraMove;
 
         root.SetActive(true);
-        Engine.Frame(1 / 60f);
+        Wait(1);
     }
 
     Transform Node(string name, Transform parent = null)
