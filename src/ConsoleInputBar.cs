@@ -117,7 +117,7 @@ public class ConsoleInputBar : MonoBehaviour
             {
                 if (currentTarget.state == TargetState.Unlocked)
                 {
-                    currentTarget.state = TargetState.Completed;
+                    context.SetTargetCompleted(currentTarget.definition.eventID);
                     consoleFeed.Set("编译Mask: " + currentTarget.definition.eventID + "成功!", index++.ToString());
                 }
                 else

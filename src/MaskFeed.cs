@@ -34,7 +34,7 @@ public class MaskFeed : UIPanelFeed
                 break;
 
             case TargetState.Completed:
-                UIItemBase item2 = Set("#define " + _target.definition.eventID + _target.definition.toValueText(), _target.definition.eventID);
+                UIItemBase item2 = Set("#define " + _target.definition.eventID + " " + _target.definition.toValueText(), _target.definition.eventID);
                 item2.text.color = new Color(0f, 1f, 0f, 1f);
                 break;
         }

@@ -85,10 +85,10 @@ public class GameTests : IDisposable
         scene.inputField.onSubmit.Invoke(scene.inputField.text);
         Assert.Equal("编译Mask: SightUp成功!", LastMessage);
         Assert.Equal(TargetState.Completed, State("SightUp"));
+        AssertRow(scene.maskFeed, "SightUp", "#define SightUp 0b01000000", new Color(0, 1, 0, 1));
 
         Define("SightUp", "01000000");
         Assert.Equal("执行Mask: SightUp权限成功!", LastMessage);
-        Assert.Equal("#define SightUp0b01000000", Row(scene.maskFeed, "SightUp").text.text);
     }
 
     [Fact]
@@ -118,7 +118,7 @@ public class GameTests : IDisposable
         Scene.Click(scene.maskFeed, "Move");
         Assert.Equal("#define Move 00000000", scene.inputField.text);
         scene.Zone("Move");
-        AssertRow(scene.maskFeed, "Move", "#define Move0b00000001", new Color(0, 1, 0, 1));
+        AssertRow(scene.maskFeed, "Move", "#define Move 0b00000001", new Color(0, 1, 0, 1));
         AssertRow(scene.permissionFeed, "Move", "Move:  0b00000001", new Color(0, 1, 0, 1));
 
         Scene.Click(scene.maskFeed, "Move");
