@@ -26,7 +26,7 @@ public class GameTargetRegistry : MonoBehaviour
     /// </summary>
     public GameTarget Get(string eventID)
     {
-        lookup.TryGetValue(eventID, out var def);
-        return def;
+        lookup.TryGetValue(eventID, out var target);
+        return target;
     }
 }
