@@ -27,7 +27,7 @@ public class PermissionFeed : UIPanelFeed
                 break;
 
             case TargetState.Unlocked:
-                UIItemBase item1 = Set(_target.definition.eventID + ":  No permission", _target.definition.eventID);
+                Set(_target.definition.eventID + ":  No permission", _target.definition.eventID);
                 break;
 
             case TargetState.Completed:
