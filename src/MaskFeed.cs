@@ -29,13 +29,13 @@ public class MaskFeed : UIPanelFeed
                 break;
 
             case TargetState.Unlocked:
-                UIItemBase item1 = Set("// #define " + _target.definition.eventID + " (" + _target.definition.unlockedText + ")", _target.definition.eventID);
-                item1.text.color = new Color(1f, 1f, 0f, 1f);
+                UIItemBase unlockedItem = Set("// #define " + _target.definition.eventID + " (" + _target.definition.unlockedText + ")", _target.definition.eventID);
+                unlockedItem.text.color = new Color(1f, 1f, 0f, 1f);
                 break;
 
             case TargetState.Completed:
-                UIItemBase item2 = Set("#define " + _target.definition.eventID + " " + _target.definition.toValueText(), _target.definition.eventID);
-                item2.text.color = new Color(0f, 1f, 0f, 1f);
+                UIItemBase completedItem = Set("#define " + _target.definition.eventID + " " + _target.definition.toValueText(), _target.definition.eventID);
+                completedItem.text.color = new Color(0f, 1f, 0f, 1f);
                 break;
         }
     }

@@ -31,8 +31,8 @@ public class PermissionFeed : UIPanelFeed
                 break;
 
             case TargetState.Completed:
-                UIItemBase item2 = Set(_target.definition.eventID + ":  " + _target.definition.toValueText(), _target.definition.eventID);
-                item2.text.color = new Color(0f, 1f, 0f, 1f);
+                UIItemBase completedItem = Set(_target.definition.eventID + ":  " + _target.definition.toValueText(), _target.definition.eventID);
+                completedItem.text.color = new Color(0f, 1f, 0f, 1f);
                 break;
         }
     }
